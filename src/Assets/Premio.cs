@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Premio: MonoBehaviour
+{
+    
+
+    void Start()
+    {
+    }
+    void Update()
+    {
+    }  
+}
