@@ -41,6 +41,7 @@ public class Player : MonoBehaviour
     {
         horizontal = Input.GetAxis("Horizontal");
         vertical= Input.GetAxis("Vertical");
+        Andar();
         MovimentoBotao();
     }
 
@@ -84,7 +85,7 @@ public class Player : MonoBehaviour
             {
                if (!isJump || pizandoChao)
                 {
-                    GetComponent<Animator>().SetBool("pulando",true);
+                    GetComponent<Animator>().SetBool("Pulando",true);
                     _GameController.tocarSom.PlayOneShot(_GameController.audio[1]);
                     _GameController.tocarSom.volume = 0.2f;
                     
