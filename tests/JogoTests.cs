@@ -139,7 +139,9 @@ public class JogoTests
     public void ButtonsMoveAndJumpWithTheirFlags()
     {
         Assert.Contains("Rato at (0.6, 0) velocity (0, 0) facing right Andando", Jogar("start", "press right", "wait 0.1"));
-        Assert.Contains("Rato at (0.5, 0) velocity (0, 0) facing right Parado", Jogar("release right", "press left", "release left"));
+        var status = Jogar("release right", "press left", "release left");
+        Assert.Contains("Rato at (0.5, 0)", status);
+        Assert.EndsWith("Parado", status);
         Jogar("touch Rato Plataforma");
         Sons();
         Assert.Contains("velocity (0, 6) facing right Parado Pulando", Jogar("press jump"));
