@@ -139,12 +139,13 @@ public class JogoTests
     public void ButtonsMoveAndJumpWithTheirFlags()
     {
         Assert.Contains("Rato at (0.6, 0) velocity (0, 0) facing right Andando", Jogar("start", "press right", "wait 0.1"));
-        var status = Jogar("release right", "press left", "release left");
-        Assert.Contains("Rato at (0.5, 0)", status);
+        Assert.Contains("facing left Andando", Jogar("release right", "press left", "wait 0.1"));
+        var status = Jogar("release left");
+        Assert.Contains("Rato at (0, 0)", status);
         Assert.EndsWith("Parado", status);
         Jogar("touch Rato Plataforma");
         Sons();
-        Assert.Contains("velocity (0, 6) facing right Parado Pulando", Jogar("press jump"));
+        Assert.Contains("velocity (0, 6) facing left Parado Pulando", Jogar("press jump", "wait 0.1"));
         Assert.Equal("sound audio[1]\n", Sons());
         Assert.DoesNotContain("ulando", Jogar("release jump", "leave Rato Plataforma", "touch Rato Plataforma"));
     }

@@ -58,7 +58,7 @@ public class Player : MonoBehaviour
             anime.SetBool("Andando", true);
             anime.SetBool("Parado", false);
         }
-        else
+        else if (horizontal > 0f)
         {
             anime.SetBool("Andando", true);
             anime.SetBool("Parado", false);
@@ -90,6 +90,7 @@ public class Player : MonoBehaviour
                     _GameController.tocarSom.volume = 0.2f;
                     
                 }    
+                moviJump = false;
             }
 
             if(moviDireita || moviEsquerda)
