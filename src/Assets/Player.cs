@@ -47,9 +47,6 @@ public class Player : MonoBehaviour
 
     public void Andar()
     {
-        Vector3 posicaoPlayer = transform.position;
-        Vector3 worldtarget;
-        worldtarget = transform.position;
         playerRB.velocity = 
             new Vector2(horizontal * _GameController.velocidadeRato, playerRB.velocity.y);
         if (horizontal < 0f)
@@ -132,14 +129,12 @@ public class Player : MonoBehaviour
         public void MovimentoBotaoDireita(bool active)
         {
             SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-            Rigidbody2D rb = GetComponent<Rigidbody2D>();
             moviDireita = active;
             sprite.flipX = false;          
         }
 
         public void MovimentoBotaoJump(bool active)
         {
-            SpriteRenderer sprite = GetComponent<SpriteRenderer>();
             Rigidbody2D rb = GetComponent<Rigidbody2D>();
             moviJump = active;
 
